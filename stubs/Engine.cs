@@ -16,13 +16,14 @@ namespace UnityEngine
         public static bool quit;
         internal static int? pendingScene;
         internal static List<Coroutine> coroutines = new List<Coroutine>();
+        static double clock;
 
         public static void Start(List<(string name, Action build)> buildOrder)
         {
             objects.ToList().ForEach(Object.Destroy);
             coroutines.Clear();
             Input.pressed.Clear();
-            Time.time = 0;
+            clock = 0;
             quit = false;
             scenes = buildOrder;
             pendingScene = 0;
@@ -48,7 +49,8 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
+            clock += deltaTime;
+            Time.time = (float)clock;
             List<Coroutine> running = coroutines.ToList();
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.awoken))
             {
@@ -64,7 +66,7 @@ namespace UnityEngine
             {
                 Send(behaviour, "Update");
             }
-            foreach (Coroutine coroutine in running.Where(c => Time.time >= c.resumeTime))
+            foreach (Coroutine coroutine in running.Where(c => Time.time + 0.001f >= c.resumeTime))
             {
                 if (coroutine.owner.gameObject.destroyed || !coroutine.Step())
                 {
