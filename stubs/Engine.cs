@@ -73,7 +73,6 @@ namespace UnityEngine
                     coroutines.Remove(coroutine);
                 }
             }
-            coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
             Input.pressed.Clear();
             LoadPendingScene();
         }
@@ -108,7 +107,6 @@ namespace UnityEngine
             {
                 Object.Destroy(gameObject);
             }
-            coroutines.RemoveAll(c => c.owner.gameObject.destroyed);
             scenes[activeScene].build();
         }
     }
