@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Each job of the game played from the start with typed commands, then the rules that the jobs rest on.
+// Each thing the game does, played from the start with typed commands, then the rules that these rest on.
 public class GameTests
 {
     public GameTests()
